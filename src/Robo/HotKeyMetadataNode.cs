@@ -1,0 +1,7 @@
+using System;
+
+namespace Robo
+{
+    [Serializable]
+    public sealed class HotKeyMetadataNode : TreeNode<HotKeyMetadata> { }
+}
