@@ -6,6 +6,7 @@ namespace Robo
     {
         Type ValueType { get; }
 
+        void Notify();
         void CopyValue(IProperty inOther);
         bool isRead { get; }
 

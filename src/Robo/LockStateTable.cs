@@ -218,6 +218,11 @@ namespace Robo {
         #region Sub Tables
 
         /// <summary>
+        /// States of a chosen set of items, taken by GetSubTable and put back by PartialCopy.
+        /// </summary>
+        public interface SubTable { }
+
+        /// <summary>
         /// Creates a sub lock-table.
         /// </summary>
         public SubTable GetSubTable(IEnumerable<IInventoryMetadata> inData) {

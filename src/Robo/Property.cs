@@ -3,16 +3,6 @@ using System;
 using UnityEngine;
 
 namespace Robo {
-	public interface IProperty {
-		Type ValueType { get; }
-		object ObjectValue { get; set; }
-
-		void Notify();
-		void CopyValue(IProperty inOther);
-
-		bool isRead { get; }
-	}
-
 	[Serializable]
 	public class Property<T> : IProperty, ISerializationCallbackReceiver {
 		public delegate void ValueChangeDelegate(T inValue);
