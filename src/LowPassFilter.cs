@@ -68,11 +68,10 @@ public class LowPassFilter<T> {
         }
         T tmp = additiveIdentity;
         for (int i = 0; i < sampleSize; ++i) {
-            // Starting at dataStart, index i runs from oldest to newest as weight position rises,
-            // so i = 0 meets the oldest sample; weightSamples is indexed by j, the raw slot, not
-            // by age.
-            int j = (i + dataStart) % sampleSize;
-            tmp = add(scale(weightSamples[j], valueSamples[j]),tmp);
+            // The ring is filled backwards, so stepping down from dataStart runs from the oldest
+            // sample (weight position i = 0) to the newest (i = sampleSize - 1).
+            int j = (dataStart - i + sampleSize) % sampleSize;
+            tmp = add(scale(weightSamples[i], valueSamples[j]),tmp);
         }
         var final = tmp;
         cachedValue = new Algebraic.QuickOption<T>(final);

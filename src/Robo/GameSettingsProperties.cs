@@ -344,8 +344,6 @@ namespace Robo
         /// </summary>
         public void Copy(GameSettingsProperties inOther)
         {
-            // Copies every serialized group except the build toggles showGuideLines,
-            // showCommandTips, saveOnContinue, showWorkshop and lockFollowUI.
             soundVolume.SetReadValue(inOther.soundVolume.Value);
             musicVolume.SetReadValue(inOther.musicVolume.Value);
             languageCode.SetReadValue(inOther.languageCode.Value);
@@ -357,6 +355,11 @@ namespace Robo
             showRodXRays.SetReadValue(inOther.showRodXRays.Value);
             showTooltipGuides.SetReadValue(inOther.showTooltipGuides.Value);
             undoLimit.SetReadValue(inOther.undoLimit.Value);
+            showGuideLines.SetReadValue(inOther.showGuideLines.Value);
+            showCommandTips.SetReadValue(inOther.showCommandTips.Value);
+            saveOnContinue.SetReadValue(inOther.saveOnContinue.Value);
+            showWorkshop.SetReadValue(inOther.showWorkshop.Value);
+            lockFollowUI.SetReadValue(inOther.lockFollowUI.Value);
 
             vrGizmoToolSpace.SetReadValue(inOther.vrGizmoToolSpace.Value);
             vrTargetMode.SetReadValue(inOther.vrTargetMode.Value);

@@ -288,14 +288,16 @@ namespace Robo
                     for (int i = 0; i < inArgs.Length; ++i)
                     {
                         HotKeyProperty property;
-                        // A code with no binding is skipped rather than given a blank, so every
-                        // later arg moves down one index and fills the wrong placeholder.
+                        // Each key name is wrapped in square brackets; a binding with KeyCode.None,
+                        // or a code with no binding, gives "[]" and keeps its placeholder.
                         if (hotKeyBindings.hotKeys.TryGetValue(inArgs[i], out property))
                         {
                             var name = GetName(property.Value);
-                            // Each key name is wrapped in square brackets; a binding with
-                            // KeyCode.None gives "[]".
                             formatArgs.Add(string.Format("[{0}]", name));
+                        }
+                        else
+                        {
+                            formatArgs.Add("[]");
                         }
                     }
 

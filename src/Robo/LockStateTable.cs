@@ -117,11 +117,10 @@ namespace Robo {
                     }
                 });
 
-            // Per-item listeners fire only when onChanged also has a subscriber, so a table with
-            // no onChanged handler never notifies per-item listeners here.
-            if (inNotify & changed && onChanged != null) {
+            if (inNotify & changed) {
                 m_NotificationSystem.Invoke(inId);
-                onChanged();
+                if (onChanged != null)
+                    onChanged();
             }
 
             return changed;
@@ -158,12 +157,11 @@ namespace Robo {
             // map.
             bool changed = m_States.Count > 0 || m_defaultLockState != LockState.Unlocked;
             m_defaultLockState = LockState.Unlocked;
-            // Listeners run before the map is cleared, so a listener reading a state here still
-            // sees the old value.
-            foreach (var data in m_States) {
-                notificationSystem.Invoke(data.Key);
-            }
+            // Listeners run after the map is cleared, so a listener reading a state sees the new
+            // value.
+            List<int> ids = m_States.Keys.ToList();
             m_States.Clear();
+            ids.ForEach(notificationSystem.Invoke);
 
             if (changed && onChanged != null) {
                 onChanged();
@@ -176,13 +174,16 @@ namespace Robo {
         /// Locks all inventory items.
         /// </summary>
         public bool LockAll() {
-            // Computed before ClearStates, which empties the map and resets the default to
-            // Unlocked.
             bool changed = m_States.Count > 0 || m_defaultLockState != LockState.Locked;
-            // ClearStates raises onChanged while the default is still Unlocked, so handlers see
-            // everything unlocked rather than locked.
-            ClearStates();
+            // Handlers and the listeners of the items that had entries are told once the default
+            // is Locked.
+            List<int> ids = m_States.Keys.ToList();
+            m_States.Clear();
             m_defaultLockState = LockState.Locked;
+            if (changed && onChanged != null) {
+                onChanged();
+            }
+            ids.ForEach(m_NotificationSystem.Invoke);
             return changed;
         }
 
@@ -293,9 +294,8 @@ namespace Robo {
             
             m_States.Clear();
             foreach (var pair in inOther.m_States) {
-                // Entries are shared with the other table, not cloned, so a later in-place change
-                // through either table's SetState changes both.
-                m_States[pair.Key] = pair.Value;
+                // Each table keeps its own entries, so a later SetState changes only one.
+                m_States[pair.Key] = new LockStateEntry(pair.Key, pair.Value.state);
             }
             m_defaultLockState = inOther.m_defaultLockState;
 

@@ -24,13 +24,10 @@ namespace Robo {
 		}
 
 		/// <summary>
-		/// Trimming happens only after an Add, so a read with no new values can include values
-		/// older than the window.
+		/// Drops the values older than the window before reducing.
 		/// </summary>
 		public T Read() {
-			if (m_Dirty) {
-				Trim();
-			}
+			Trim();
 
 			return m_Queue.Reduce();
 		}

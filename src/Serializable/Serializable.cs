@@ -38,7 +38,9 @@ namespace Serializable
 		{
 			// Saves the set as a list in its enumeration order. Loading rebuilds a HashSet, so any
 			// duplicates in the saved data collapse.
-			return (SerializableList<T>)new List<T>(inData);
+			SerializableList<T> list = new SerializableList<T>();
+			list.AddRange(inData);
+			return list;
 		}
 	}
 }

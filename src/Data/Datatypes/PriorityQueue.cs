@@ -311,10 +311,18 @@ namespace Data.Datatypes
 					}
 				}
 
-				//Test the prority queue
-				pq.Peek(out int resKey, out int resVal);
+				//Test the prority queue: Peek gives the smallest recorded key, or nothing when empty
+				bool found = pq.Peek(out int resKey, out int resVal);
+				if (found != (capture.Count > 0) || (found && resKey != capture.Keys.First())) {
+					Debug.LogError(string.Format("[PriorityQueue] failed at step {0}: Peek gave {1}, expected {2}.", i, found ? resKey.ToString() : "nothing", capture.Count > 0 ? capture.Keys.First().ToString() : "nothing"));
+					return;
+				}
 			}
 			HashSet<int> contents = new HashSet<int>(capture.Keys);
+			if (!contents.SetEquals(pq.Select(pair => pair.Item1))) {
+				Debug.LogError("[PriorityQueue] failed: the queue's keys differ from the recorded keys.");
+				return;
+			}
 			Debug.Log("[PriorityQueue] passed.");
 		}
 	}

@@ -1,0 +1,7 @@
+using System;
+
+namespace Robo
+{
+    [Serializable]
+    public sealed class PartMetadataNode : TreeNode<PartMetadata> { }
+}
