@@ -66,7 +66,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(k_FieldFlags))
                 {
-                    if (field.IsInitOnly || field.IsLiteral || field.IsNotSerialized || !(field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
+                    if (field.IsInitOnly || field.IsLiteral || field.IsDefined(typeof(NonSerializedAttribute), false) || !(field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
                         continue;
 
                     JToken value = FindMember(inObject, field);
