@@ -70,7 +70,6 @@ namespace Robo.Tests
             saved.color.Value = new Color(1, 0.5f, 0, 1);
             saved.position.Value = new Vector3(1, 2, 3);
             saved.rotation.Value = new Quaternion(0, 1, 0, 0);
-            var box = new Bounds();
             box.SetMinMax(Vector3.zero, new Vector3(2, 2, 2));
             saved.bounds.Value = box;
             saved.range.Value = new Range(1, 4);
@@ -264,7 +263,6 @@ namespace Robo.Tests
             Serializer.Read(ref ports, @"{ ""$version"": 1, ""count"": 3, ""pages"": 2 }");
             Assert.Equal((3, 0), (ports.PortCount, ports.PageNumber));
 
-            var box = new Bounds();
             var reader = new BoundsHolder();
             Serializer.Read(ref reader, @"{ ""$version"": 1, ""box"": { ""xMin"": 0, ""yMin"": 0, ""zMin"": 0, ""xMax"": 2, ""yMax"": 4, ""zMax"": 6 } }");
             Assert.Equal(new Vector3(1, 2, 3), reader.box.center);
