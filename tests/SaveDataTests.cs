@@ -70,6 +70,7 @@ namespace Robo.Tests
             saved.color.Value = new Color(1, 0.5f, 0, 1);
             saved.position.Value = new Vector3(1, 2, 3);
             saved.rotation.Value = new Quaternion(0, 1, 0, 0);
+            var box = new Bounds();
             box.SetMinMax(Vector3.zero, new Vector3(2, 2, 2));
             saved.bounds.Value = box;
             saved.range.Value = new Range(1, 4);
