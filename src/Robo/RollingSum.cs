@@ -13,14 +13,12 @@ namespace Robo {
 			m_Duration = duration;
 		}
 		
-		private bool m_Dirty;
 		private float m_Duration = 1.0f;
 
 		protected ReducedQueue<stampedT, T> m_Queue;
 
 		public void Add(T t) {
 			m_Queue.Enqueue(new stampedT() { time = Time.time, t = t });
-			m_Dirty = true;
 		}
 
 		/// <summary>
@@ -38,13 +36,10 @@ namespace Robo {
 			while(!m_Queue.Empty() && m_Queue.Peek().time < t - m_Duration) {
 				m_Queue.Dequeue();
 			}
-
-			m_Dirty = false;
 		}
 
 		public void Reset() {
 			m_Queue.Clear();
-			m_Dirty = false;
 		}
 		
 		protected struct stampedT {
