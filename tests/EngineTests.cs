@@ -95,6 +95,7 @@ namespace Robo.Tests
 
             Assert.Equal("Part 10", StringUtil.IncrementName("Part 9"));
             Assert.Equal("Part 1", StringUtil.IncrementName("Part"));
+            Assert.Equal("Bot99999999999 1", StringUtil.IncrementName("Bot99999999999"));
             Assert.True(StringUtil.TryParseIntAtEnd("abc42", out int number, out int digits));
             Assert.Equal((42, 2), (number, digits));
             Assert.Equal("b", "".ifNullOrEmpty("b"));

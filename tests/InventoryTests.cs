@@ -221,7 +221,11 @@ namespace Robo.Tests
             int before = changes;
             table.UnlockAll(true);
             Assert.Equal(LockState.Unlocked, table.GetState(beam));
-            Assert.True(changes > before);
+            Assert.Equal(before + 1, changes);
+            table.SetState(beam, LockState.Locked);
+            int heardBefore = heard.Count;
+            table.UnlockAll();
+            Assert.Equal((before + 2, heardBefore + 1), (changes, heard.Count));
             Assert.True(table.notificationSystem.RemoveListener(beam.hashId, heard.Clear));
             Assert.False(table.notificationSystem.RemoveListener(beam.hashId, heard.Clear));
         }
@@ -238,6 +242,9 @@ namespace Robo.Tests
             table.PartialCopy(sub);
             Assert.Equal(LockState.Locked, table.GetState(beam));
             Assert.Equal(LockState.Unlocked, table.GetState(panel));
+            table.SetState(beam, LockState.Gift);
+            table.PartialCopy(sub);
+            Assert.Equal(LockState.Locked, table.GetState(beam));
 
             var copy = new LockStateTable();
             int heard = 0;

@@ -192,16 +192,13 @@ namespace Robo {
         /// </summary>
         public void UnlockAll(bool inDispatchOnChange = false) {
             bool changed = m_States.Count > 0 || m_defaultLockState != LockState.Unlocked;
-            // Ids are copied first because ClearStates empties the map; they are notified again
-            // after the reset.
+            // Ids are copied first because the map is cleared; they are notified after the reset.
             List<int> ids = m_States.Keys.ToList();
-            ClearStates();
+            m_States.Clear();
             m_defaultLockState = LockState.Unlocked;
             if (inDispatchOnChange && changed && onChanged != null) {
                 onChanged();
             }
-            // Per-item listeners run after onChanged and after ClearStates has already notified
-            // them once, so each stored id is notified twice.
             ids.ForEach(m_NotificationSystem.Invoke);
         }
 
@@ -318,7 +315,7 @@ namespace Robo {
                 foreach (var pair in sub) {
                     // Writes each state directly, skipping the default check, the removal rule and
                     // every notification.
-                    m_States[pair.Key] = pair.Value;
+                    m_States[pair.Key] = new LockStateEntry(pair.Key, pair.Value.state);
                 }
             }
             else {

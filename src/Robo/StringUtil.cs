@@ -15,7 +15,10 @@ namespace Robo
             if (TryParseIntAtEnd(inName, out currentCount, out charCount))
                 countStr = (currentCount + 1).ToString();
             else
+            {
                 countStr = string.Format("{0}1", inSpaceChar);
+                charCount = 0;
+            }
 
             // When parsing fails charCount is 0, so the whole name is kept and " 1" is added.
             return inName.Substring(0, inName.Length - charCount) + countStr;
