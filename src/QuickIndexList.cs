@@ -54,7 +54,7 @@ public class QuickIndexList<T> : IList<T>, IReadOnlyList<T> {
             }
             isDirty = false;
         }
-        return indexOf.ContainsKey(item);
+        return item != null && indexOf.ContainsKey(item);
     }
 
     public void CopyTo (T[] array, int arrayIndex) {
@@ -125,10 +125,11 @@ public class QuickIndexListOld<T> : IList<T>, IReadOnlyList<T> {
             return list[index];
         }
         set {
-            // The replaced item is dropped from the index even if it also appears at another
-            // position.
-            dict.Remove(list[index]);
+            // The replaced item keeps an entry while it still appears at another position.
+            T item = list[index];
             list[index] = value;
+            int last = list.LastIndexOf(item);
+            if (last < 0) dict.Remove(item); else dict[item] = last;
             dict[value] = index;
         }
     }
@@ -148,7 +149,7 @@ public class QuickIndexListOld<T> : IList<T>, IReadOnlyList<T> {
     }
 
     public bool Contains (T item) {
-        return dict.ContainsKey(item);
+        return item != null && dict.ContainsKey(item);
     }
 
     public void CopyTo (T[] array, int arrayIndex) {
@@ -178,13 +179,14 @@ public class QuickIndexListOld<T> : IList<T>, IReadOnlyList<T> {
     public bool Remove (T item) {
         int index;
         if (dict.TryGetValue(item, out index)) {
+            // The index holds the last copy; the first is removed, as List.Remove does, and the
+            // entry is dropped before reindexing so later copies are entered again.
+            index = list.IndexOf(item);
             list.RemoveAt(index);
+            dict.Remove(item);
             for (; index < list.Count; index++) {
                 dict[list[index]] = index;
             }
-            // Removing after reindexing keeps a duplicate's entry deleted even though later items
-            // were shifted.
-            dict.Remove(item);
             return true;
         }
         return false;
@@ -196,7 +198,9 @@ public class QuickIndexListOld<T> : IList<T>, IReadOnlyList<T> {
         for (; index < list.Count; index++) {
             dict[list[index]] = index;
         }
-        dict.Remove(item);
+        // A copy left at another position keeps its entry.
+        int last = list.LastIndexOf(item);
+        if (last < 0) dict.Remove(item); else dict[item] = last;
     }
 
     IEnumerator IEnumerable.GetEnumerator () {

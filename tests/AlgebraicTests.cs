@@ -218,6 +218,18 @@ namespace Robo.Tests
                 Assert.Equal(-1, list.IndexOf("b"));
                 Assert.Equal(0, list.IndexOf("c"));
                 Assert.Equal(-1, list.IndexOf(null));
+                list[0] = "d";
+                list.Add("e");
+                list.Add("d");
+                list.Add("e");
+                list.RemoveAt(0);
+                Assert.True(list.Contains("d"));
+                list.Remove("e");
+                Assert.Equal(new[] { "d", "e" }, list);
+                Assert.Equal(1, list.IndexOf("e"));
+                list.Add("d");
+                list[0] = "f";
+                Assert.Equal(2, list.IndexOf("d"));
                 list.Clear();
                 Assert.False(list.Contains("c"));
             }

@@ -173,7 +173,7 @@ namespace Robo.Tests
             Assert.NotEqual(0, category.hashId);
             Assert.Equal(0, Item(null).hashId);
             var localized = new InventoryCategoryNode(new InventoryCategoryNode() { data = category }, "cat/parts");
-            Assert.Equal(("Parts", "wheels".Length), (localized.data.displayName, category.id.Length));
+            Assert.Equal(("Parts", "wheels", category.hashId), (localized.data.displayName, localized.data.id, localized.data.hashId));
         }
 
         [Fact]
@@ -266,6 +266,12 @@ namespace Robo.Tests
             loaded.SwitchNotificationSystem(copy);
             loaded.SetState(beam, LockState.Gift);
             Assert.Equal(3, heard);
+
+            table.LockAll();
+            table.SetState(panel, LockState.Unlocked);
+            var reloaded = new LockStateTable();
+            Serializer.Read(ref reloaded, Serializer.Write(table));
+            Assert.Equal((LockState.Locked, LockState.Unlocked), (reloaded.GetState(beam), reloaded.GetState(panel)));
         }
     }
 }

@@ -44,6 +44,7 @@ namespace Robo.Tests
             Assert.False(settings.saveOnContinue.Value);
             Assert.True(settings.showWorkshop.Value);
             Assert.True(settings.lockFollowUI.Value);
+            Assert.Equal(Space.World, settings.vrGizmoToolSpace.Value);
         }
 
         [Fact]

@@ -170,12 +170,8 @@ namespace Robo
 
         [Serializable] public sealed class VRTargetModeProperty : Property<VRTargetMode> { public VRTargetModeProperty() { } public VRTargetModeProperty(VRTargetMode inValue) : base(inValue) { } }
 
-        /// <summary>
-        /// This field has no SerializeField, so Unity does not save it and it always starts as
-        /// Space.Self, even though it is still copied and overridable.
-        /// </summary>
         [Header("VR")]
-        private SpaceProperty m_VRGizmoToolSpace = new SpaceProperty(Space.Self);
+        [SerializeField] private SpaceProperty m_VRGizmoToolSpace = new SpaceProperty(Space.Self);
         [SerializeField] private BoolProperty m_LockFollowUI = new BoolProperty(false);
         [SerializeField] private VRTargetModeProperty m_VRTargetMode = new VRTargetModeProperty(VRTargetMode.StepFollow);
         [SerializeField] private FloatProperty m_VRTargetRadius = new FloatProperty(3);

@@ -42,6 +42,10 @@ namespace Robo {
             m_LocDescription = inOther.m_LocDescription;
             m_Icon = inOther.m_Icon;
             m_PlatformFlags = inOther.m_PlatformFlags;
+            m_Id = inOther.m_Id;
+            m_HashId = inOther.m_HashId;
+            m_DefaultTransmitter = inOther.m_DefaultTransmitter;
+            m_IsCosmetic = inOther.m_IsCosmetic;
         }
 
         #region IInventoryMetadata

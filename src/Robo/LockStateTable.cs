@@ -43,16 +43,18 @@ namespace Robo {
         /// Serialization version.
         /// </summary>
         ushort ISerializedVersion.Version {
-            get { return 1; }
+            get { return 2; }
         }
 
         /// <summary>
         /// Serializes an object.
         /// </summary>
         void ISerializedObject.Serialize(Serializer ioSerializer) {
-            // Only the per-item states are written; the default lock state is not part of the
-            // saved data.
+            // The default lock state is saved from version 2; older data keeps the current default.
             ioSerializer.ObjectMap("states", ref m_States);
+            if (ioSerializer.ObjectVersion >= 2) {
+                ioSerializer.Enum("defaultLockState", ref m_defaultLockState);
+            }
         }
 
         /// <summary>

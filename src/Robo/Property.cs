@@ -59,7 +59,7 @@ namespace Robo {
 		}
 
 		public override string ToString() {
-			return m_Value.ToString();
+			return m_Value == null ? string.Empty : m_Value.ToString();
 		}
 
 		public void Notify() {
