@@ -24,10 +24,10 @@ public class PooledFunc<A, B, S> : IPooledFunc<A, B>, IDisposable {
     /// function.
     /// </summary>
     public static IPooledFunc<A, B> Create(S inState, Func<S, A, B> inFunction) {
-        PooledFunc<A, B, S> num = s_ObjectPool.Alloc();
-        num.state = inState;
-        num.innerFunc = inFunction;
-        return num;
+        PooledFunc<A, B, S> func = s_ObjectPool.Alloc();
+        func.state = inState;
+        func.innerFunc = inFunction;
+        return func;
     }
 
     public void Dispose() {
@@ -67,10 +67,10 @@ public class PooledFunc<A, S> : IPooledFunc<A>, IDisposable {
     Func<S, A> innerFunc;
 
     public static IPooledFunc<A> Create(S inState, Func<S, A> inFunction) {
-        PooledFunc<A, S> num = s_ObjectPool.Alloc();
-        num.state = inState;
-        num.innerFunc = inFunction;
-        return num;
+        PooledFunc<A, S> func = s_ObjectPool.Alloc();
+        func.state = inState;
+        func.innerFunc = inFunction;
+        return func;
     }
 
     public void Dispose() {
@@ -104,10 +104,10 @@ public class PooledAction<A, S> : IPooledAction<A>, IDisposable {
     Action<S, A> innerAction;
 
     public static IPooledAction<A> Create(S inState, Action<S, A> inAction) {
-        PooledAction<A, S> num = s_ObjectPool.Alloc();
-        num.state = inState;
-        num.innerAction = inAction;
-        return num;
+        PooledAction<A, S> action = s_ObjectPool.Alloc();
+        action.state = inState;
+        action.innerAction = inAction;
+        return action;
     }
 
     public void Dispose() {
@@ -141,10 +141,10 @@ public class PooledAction<S> : IPooledAction, IDisposable {
     Action<S> innerAction;
 
     public static IPooledAction Create(S inState, Action<S> inAction) {
-        PooledAction<S> num = s_ObjectPool.Alloc();
-        num.state = inState;
-        num.innerAction = inAction;
-        return num;
+        PooledAction<S> action = s_ObjectPool.Alloc();
+        action.state = inState;
+        action.innerAction = inAction;
+        return action;
     }
 
     public void Dispose() {

@@ -13,10 +13,10 @@ namespace Algebraic
 		private Func<X, X> m_Inverse;
 		private X m_Identity;
 
-		public Group(Func<X,X,X> m_Product, Func<X, X> m_Inverse, X m_Identity) {
-			this.m_Product = m_Product;
-			this.m_Inverse = m_Inverse;
-			this.m_Identity = m_Identity;
+		public Group(Func<X,X,X> product, Func<X, X> inverse, X identity) {
+			this.m_Product = product;
+			this.m_Inverse = inverse;
+			this.m_Identity = identity;
 		}
 
 		//read only access

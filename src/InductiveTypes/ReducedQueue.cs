@@ -32,11 +32,11 @@ namespace InductiveTypes
 			return m_CachedReduction;
 		}
 
-		public ReducedQueue(Func<PosT, NegT> m_Action, Group<NegT> m_Lift) {
+		public ReducedQueue(Func<PosT, NegT> action, Group<NegT> lift) {
 			m_Queue = new Queue<PosT>();
-			this.m_Action = m_Action;
-			this.m_Lift = m_Lift;
-			this.m_CachedReduction = m_Lift.Identity;
+			this.m_Action = action;
+			this.m_Lift = lift;
+			this.m_CachedReduction = lift.Identity;
 		}
 
 		public PosT Peek() {

@@ -166,14 +166,14 @@ namespace Robo
 
                 // Properties are looked up by saved name, so a renamed or removed property is
                 // logged and skipped instead of failing the rest.
-                PropertyInfo propVal = typeof(GameSettingsProperties).GetProperty(m_Keys[i].fieldName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.GetProperty);
-                if (propVal != null && IsOverrideProperty(propVal))
+                PropertyInfo prop = typeof(GameSettingsProperties).GetProperty(m_Keys[i].fieldName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.GetProperty);
+                if (prop != null && IsOverrideProperty(prop))
                 {
                     // A failed assignment, such as a stored type the property rejects, is caught
                     // so remaining overrides still apply.
                     try
                     {
-                        ((IProperty)propVal.GetValue(inProperties)).ObjectValue = m_Values[i];
+                        ((IProperty)prop.GetValue(inProperties)).ObjectValue = m_Values[i];
                     }
                     catch
                     {

@@ -299,8 +299,8 @@ namespace Robo {
             m_defaultLockState = inOther.m_defaultLockState;
 
             if (inNotify) {
-                foreach (var pair in difference.Select((pair) => { return pair.Key; })) {
-                    notificationSystem.Invoke(pair);
+                foreach (var id in difference.Select((pair) => { return pair.Key; })) {
+                    notificationSystem.Invoke(id);
                 }
                 
                 if (onChanged != null)

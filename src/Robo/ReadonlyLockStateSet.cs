@@ -14,9 +14,9 @@ namespace Robo {
         /// <summary>
         /// inDataIsUnlocked true means the set lists unlocked ids; false means it lists locked ids.
         /// </summary>
-        public ReadonlyLockStateSet(HashSet<int> m_Data, bool m_DataIsUnlocked) {
-            this.m_Data = m_Data;
-            this.m_DataIsUnlocked = m_DataIsUnlocked;
+        public ReadonlyLockStateSet(HashSet<int> inData, bool inDataIsUnlocked) {
+            this.m_Data = inData;
+            this.m_DataIsUnlocked = inDataIsUnlocked;
         }
 
         /// <summary>

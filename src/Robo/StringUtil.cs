@@ -88,12 +88,12 @@ namespace Robo
             else
             {
                 int i = 0;
-                var lines = textGen.characters;
+                var characters = textGen.characters;
 
-                float baseLineX = lines[0].cursorPos.x;
+                float baseLineX = characters[0].cursorPos.x;
                 // Keeps the characters whose right edge plus room for the ellipsis still fits.
                 // Positions are measured from the first character.
-                for (; i < lines.Count && (lines[i].cursorPos.x - baseLineX + lines[i].charWidth + ellipsesWidth) * scale < bounds.x; ++i) { }
+                for (; i < characters.Count && (characters[i].cursorPos.x - baseLineX + characters[i].charWidth + ellipsesWidth) * scale < bounds.x; ++i) { }
 
                 // Trailing spaces are removed so the ellipsis sits right after the last visible
                 // character.

@@ -15,9 +15,9 @@ namespace Serializable
 
         public Tdata data => this.m_Data;
 
-        protected AbstractCustomSerializableObject(Tdata m_Data)
+        protected AbstractCustomSerializableObject(Tdata inData)
         {
-            this.m_Data = m_Data;
+            this.m_Data = inData;
         }
         
         public void Serialize (Serializer ioSerializer)

@@ -15,7 +15,7 @@ namespace Serializable
 		/// <summary>
 		/// The given set is held directly, and Contains and enumeration read that same set.
 		/// </summary>
-		public SerializableSet(HashSet<T> m_Data) : base(m_Data)
+		public SerializableSet(HashSet<T> inData) : base(inData)
 		{
 		}
 
@@ -51,9 +51,9 @@ namespace Serializable // String serialization that returns primitive string val
 	{
 		private string m_Value;
 
-		public SerializableString(string m_Value)
+		public SerializableString(string inValue)
 		{
-			this.m_Value = m_Value;
+			this.m_Value = inValue;
 		}
 
 		public string value

@@ -17,9 +17,9 @@ namespace Serializable {
             // existing references stay valid.
             if (!ReferenceEquals(reference, this)) {
                 this.Clear();
-                foreach (var reference_item in reference)
+                foreach (var item in reference)
                 {
-                    this.Add(reference_item);
+                    this.Add(item);
                 }
             }
         }
