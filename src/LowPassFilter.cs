@@ -73,8 +73,7 @@ public class LowPassFilter<T> {
             int j = (dataStart - i + sampleSize) % sampleSize;
             tmp = add(scale(weightSamples[i], valueSamples[j]),tmp);
         }
-        var final = tmp;
-        cachedValue = new Algebraic.QuickOption<T>(final);
-        return final;
+        cachedValue = new Algebraic.QuickOption<T>(tmp);
+        return tmp;
     }
 }

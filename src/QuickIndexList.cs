@@ -62,7 +62,7 @@ public class QuickIndexList<T> : IList<T>, IReadOnlyList<T> {
     }
 
     public IEnumerator<T> GetEnumerator () {
-        return ((IEnumerable<T>)self).GetEnumerator();
+        return self.GetEnumerator();
     }
 
     public int IndexOf (T item) {
@@ -99,7 +99,7 @@ public class QuickIndexList<T> : IList<T>, IReadOnlyList<T> {
     }
 
     IEnumerator IEnumerable.GetEnumerator () {
-        return ((IEnumerable)self).GetEnumerator();
+        return self.GetEnumerator();
     }
 
     public void AddRange (IEnumerable<T> inRange) {
@@ -157,7 +157,7 @@ public class QuickIndexListOld<T> : IList<T>, IReadOnlyList<T> {
     }
 
     public IEnumerator<T> GetEnumerator () {
-        return ((IEnumerable<T>)list).GetEnumerator();
+        return list.GetEnumerator();
     }
 
     public int IndexOf (T item) {
@@ -204,7 +204,7 @@ public class QuickIndexListOld<T> : IList<T>, IReadOnlyList<T> {
     }
 
     IEnumerator IEnumerable.GetEnumerator () {
-        return ((IEnumerable)list).GetEnumerator();
+        return list.GetEnumerator();
     }
 
     public void AddRange (IEnumerable<T> inRange) {

@@ -48,7 +48,7 @@ namespace Robo
         [Serializable] public sealed class DesktopCameraModeProperty : Property<DesktopCameraMode> { public DesktopCameraModeProperty() { } public DesktopCameraModeProperty(DesktopCameraMode inValue) : base(inValue) { } }
 
         [Header("Build")]
-        [SerializeField] private JointMaskProperty m_JointMask = new JointMaskProperty((JointMask)30);
+        [SerializeField] private JointMaskProperty m_JointMask = new JointMaskProperty(JointMask.All);
         [SerializeField] private BoolProperty m_ShowAdvancedProperties = new BoolProperty(false);
         [SerializeField] private BoolProperty m_ShowJointsGuide = new BoolProperty(true);
         [SerializeField] private BoolProperty m_ShowBuildZoneBounds = new BoolProperty(true);

@@ -225,7 +225,7 @@ public abstract class TreeDatabase<BranchNodeT, BranchDataT, LeafNodeT, LeafData
                 }
             }
         } else {
-            FindLeaves(ioAssets, m_Trunk, TreeDatabase<BranchNodeT, BranchDataT, LeafNodeT, LeafDataT>.AlwaysBranch, AlwaysLeaf, includeDisabled);
+            FindLeaves(ioAssets, m_Trunk, AlwaysBranch, AlwaysLeaf, includeDisabled);
         }
     }
 
@@ -246,7 +246,7 @@ public abstract class TreeDatabase<BranchNodeT, BranchDataT, LeafNodeT, LeafData
             return default(LeafNodeT);
         }
 
-        return FindLeaf(m_Trunk, TreeDatabase<BranchNodeT, BranchDataT, LeafNodeT, LeafDataT>.AlwaysBranch, inLeafMatch, includeDisabled);
+        return FindLeaf(m_Trunk, AlwaysBranch, inLeafMatch, includeDisabled);
     }
 
     #endregion // FindLeaf
@@ -368,7 +368,7 @@ public abstract class TreeDatabase<BranchNodeT, BranchDataT, LeafNodeT, LeafData
                 }
             }
         } else {
-            FindLeafData(outAssets, m_Trunk, TreeDatabase<BranchNodeT, BranchDataT, LeafNodeT, LeafDataT>.AlwaysBranch, AlwaysLeaf, includeDisabled);
+            FindLeafData(outAssets, m_Trunk, AlwaysBranch, AlwaysLeaf, includeDisabled);
         }
     }
 
@@ -381,7 +381,7 @@ public abstract class TreeDatabase<BranchNodeT, BranchDataT, LeafNodeT, LeafData
         }
 
         outAssets.Clear();
-        FindLeafData(outAssets, inStartNode, TreeDatabase<BranchNodeT, BranchDataT, LeafNodeT, LeafDataT>.AlwaysBranch, TreeDatabase<BranchNodeT, BranchDataT, LeafNodeT, LeafDataT>.AlwaysLeaf, includeDisabled);
+        FindLeafData(outAssets, inStartNode, AlwaysBranch, AlwaysLeaf, includeDisabled);
     }
 
     /// <summary>
@@ -393,7 +393,7 @@ public abstract class TreeDatabase<BranchNodeT, BranchDataT, LeafNodeT, LeafData
         }
 
         outAssets.Clear();
-        FindLeafData(outAssets, inStartNode, TreeDatabase<BranchNodeT, BranchDataT, LeafNodeT, LeafDataT>.AlwaysBranch, inLeafMatch, includeDisabled);
+        FindLeafData(outAssets, inStartNode, AlwaysBranch, inLeafMatch, includeDisabled);
     }
 
     /// <summary>

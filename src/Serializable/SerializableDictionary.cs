@@ -48,14 +48,12 @@ namespace Serializable
         /// Copies entries into a new dictionary so the two instances can change independently.
         /// </summary>
         public SerializableDictionary(SerializableDictionary<Tkey, Tvalue> inOther) {
-            this.m_Dict = new Dictionary<Tkey, Tvalue>();
             this.m_Dict = new Dictionary<Tkey, Tvalue>(inOther.m_Dict);
             m_KeyTag = inOther.m_KeyTag;
             m_ValueTag = inOther.m_ValueTag;
         }
 
         public SerializableDictionary(SerializableDictionary<Tkey, Tvalue> inOther, string inKeyTag, string inValueTag) {
-            this.m_Dict = new Dictionary<Tkey, Tvalue>();
             this.m_Dict = new Dictionary<Tkey, Tvalue>(inOther.m_Dict);
             m_KeyTag = inKeyTag;
             m_ValueTag = inValueTag;
